@@ -10,7 +10,7 @@ namespace IT_KEYTEC
 {
     public class IT_KEYTEC : DLL_TEC 
     {
-      ArrayList ListaBytes  = new ArrayList();
+      ArrayList ListaBytes  = ArrayList.Synchronized(new ArrayList());
       Thread Processo = null;
       bool ProcessandoArray = false;
 
@@ -28,7 +28,8 @@ namespace IT_KEYTEC
 
         private void Processamento()
         {
-            // Runs until the queue is empty, then the thread ends.
+            // Runs until the queue is empty, then the thread ends; one thread at a time drains it.
+            lock (this)
             while (ListaBytes.Count != 0)
             {
                 try
