@@ -10,12 +10,12 @@ namespace Exemplo
         static void Main()
         {
             DLL_TEC Tec = new IT_KEYTEC.IT_KEYTEC();
-            string Linha;
-            while ((Linha = Console.ReadLine()) != null)
+            string Comando;
+            while ((Comando = Console.ReadLine()) != null)
             {
-                string[] Palavras = Linha.Split(new[] { ' ' }, 4);
-                int Numero = 0, Coluna = 0;
-                bool Posicionado = Palavras.Length > 2 && int.TryParse(Palavras[1], out Numero) && int.TryParse(Palavras[2], out Coluna);
+                string[] Palavras = Comando.Split(new[] { ' ' }, 4);
+                int Linha = 0, Coluna = 0;
+                bool Posicionado = Palavras.Length > 2 && int.TryParse(Palavras[1], out Linha) && int.TryParse(Palavras[2], out Coluna);
                 bool Resultado;
                 switch (Palavras[0])
                 {
@@ -30,13 +30,13 @@ namespace Exemplo
                         break;
                     case "ExibirTexto":
                         // The positioned form when the first two words are whole numbers; no text passes null.
-                        Resultado = Posicionado ? Tec.ExibirTexto(Palavras.Length > 3 ? Palavras[3] : null, Numero, Coluna) : Tec.ExibirTexto(Linha.Substring(12));
+                        Resultado = Posicionado ? Tec.ExibirTexto(Palavras.Length > 3 ? Palavras[3] : null, Linha, Coluna) : Tec.ExibirTexto(Comando.Substring(12));
                         break;
                     default:
-                        Console.WriteLine("{0}: unknown call", Linha);
+                        Console.WriteLine("{0}: unknown call", Comando);
                         continue;
                 }
-                Console.WriteLine("{0} -> {1}", Linha, Resultado);
+                Console.WriteLine("{0} -> {1}", Comando, Resultado);
             }
         }
     }
