@@ -74,7 +74,7 @@ namespace IT_KEYTEC
            
         }
 
-        private void Processa()
+        private void Pausa()
         {
             // Pauses the caller 1 ms after each queued byte; it does not wait for the byte to
             // reach the port.
@@ -88,20 +88,20 @@ namespace IT_KEYTEC
         {
             // Every command byte goes to port 0x60.
             this.Escrever(0x60,0xA0);
-            this.Processa();
+            this.Pausa();
             this.Escrever(0x60, 0x13);
-            this.Processa();
+            this.Pausa();
 
             this.Escrever(0x60, 0xA5);
-            this.Processa();
+            this.Pausa();
             this.Escrever(0x60, 0x20);
-            this.Processa();
+            this.Pausa();
 
 
             this.Escrever(0x60, 0xA0);
-            this.Processa();
+            this.Pausa();
             this.Escrever(0x60, 0x13);
-            this.Processa();
+            this.Pausa();
 
             return true;
         }
@@ -159,7 +159,7 @@ namespace IT_KEYTEC
 
             //Abre linha de comandos
             this.Escrever(0x60, 0x08);
-            this.Processa();
+            this.Pausa();
 
             // A null Texto throws here; the positioned overload turns that into false.
             for (int i = 0; i < Texto.Length ; i++)
@@ -168,14 +168,14 @@ namespace IT_KEYTEC
                 // The byte cast keeps only the low 8 bits, so characters above 0xFF that FiltraChr
                 // does not map reach the display altered.
                 this.Escrever(0x60, (byte)C); 
-                this.Processa();
+                this.Pausa();
             }
 
 
 
             //Fecha linha de comandos
             this.Escrever(0x60,0x09);
-            this.Processa();
+            this.Pausa();
 
             return true;
         }
@@ -196,9 +196,9 @@ namespace IT_KEYTEC
         public override bool Limpar()
         {
             this.Escrever(0x60,0xA0);
-            this.Processa();
+            this.Pausa();
             this.Escrever(0x60,0x01);
-            this.Processa();
+            this.Pausa();
 
             return true;
         }
@@ -224,21 +224,21 @@ namespace IT_KEYTEC
             {
                 //Comando modo de digitacao de comandos
                 this.Escrever(0x60, 0xA0);
-                this.Processa();
+                this.Pausa();
                 // Column is 1-based: line 1 column 1 sends 0x80, column 20 sends 0x93; the byte
                 // cast keeps only the low 8 bits of larger sums.
                 this.Escrever(0x60, (byte)(0x7F + Coluna));
-                this.Processa();
+                this.Pausa();
 
             }
             else if (Linha == 2)
             {
                 //Comando modo de digitacao de comandos
                 this.Escrever(0x60, 0xA0);
-                this.Processa();
+                this.Pausa();
                 // Line 2 starts at 0xC0, so column 1 sends 0xC0 and column 5 sends 0xC4.
                 this.Escrever(0x60, (byte)(0xBF + Coluna));
-                this.Processa();
+                this.Pausa();
 
             }
             // A line other than 1 or 2 queues nothing but still returns true.
