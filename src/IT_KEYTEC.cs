@@ -56,7 +56,7 @@ namespace IT_KEYTEC
                 if (ProcessandoArray == false)
                 {
                     ProcessandoArray = true;
-                    Processo = new Thread(new ThreadStart(Processamento));
+                    Processo = new Thread(Processamento);
                     Processo.Start();
                     ProcessandoArray = false;
                 }
